@@ -81,7 +81,8 @@ public class BattleTile : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Full reset; anything still on the tile is dropped after a log line.
+	/// Full reset; anything still on the tile is dropped after a log line. Columns 10 to 13 keep their
+	/// collider off, as CreateGrid leaves them.
 	/// </summary>
 	public void ClearTile()
 	{
@@ -90,7 +91,7 @@ public class BattleTile : MonoBehaviour {
 		enemyOnTile.Clear();
 		hunterOnTile = null;
 		engaged = false;
-		collider2D.enabled = true;
+		collider2D.enabled = mCords.y < 10;
 	}
 		
 	

@@ -32,7 +32,7 @@ public class BlackScreen : MonoBehaviour
 
 	public void ScreenColorBlack()
 	{
-        if(GameManager.Instance.state == eStateOfTheGame.battle)
+        if(GameManager.Instance.state != enGameState.battle)
         {
 			GameManager.Instance.GuiMan.ClearBattle();
         }

@@ -171,6 +171,7 @@ public class GUIManager : MonoBehaviour
     {
         GameManager.Instance.ClearWholeGame();
         Application.LoadLevel("PreScene");
+        GameManager.Instance.state = enGameState.startMenu;
     }
 
     /// <summary>

@@ -43,6 +43,7 @@ public class GameManager
     private GameManager()
     {
         dataManager = new PlayerData();
+        fbHandler = new FBManager();
     }
 
     public static GameManager Instance = new GameManager();

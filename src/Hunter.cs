@@ -233,12 +233,13 @@ public class Hunter : Creature {
 	public void GetExp (int tmpExp) {
 		
 		// The bonus is a percentage of the gained experience; 50 exp with a 10 bonus adds 55.
-		info.expEarned += tmpExp + Mathf.RoundToInt (GameManager.Instance.Player.expBonusInBattle * tmpExp / 100.0f);
+		int gain = tmpExp + Mathf.RoundToInt (GameManager.Instance.Player.expBonusInBattle * tmpExp / 100.0f);
 
 		if (info.boostExp) {
-			// Doubling applies to the whole running total, not only to this gain.
-			info.expEarned *= 2;
+			// Doubling applies to this gain only.
+			gain *= 2;
 		}
+		info.expEarned += gain;
 	}
 
 	public void TakeDamage (int tmpDmg, Enemy tmpEnemy) {

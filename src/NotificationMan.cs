@@ -85,9 +85,9 @@ public class NotificationMan : MonoBehaviour
 	{
 		this.moveGrid=false;
 		this.childGrid.localPosition = new Vector3(1000, 0, 0);
-		// Resets the count so the next batch starts at the top again; rows already made are not
-		// removed.
+		// Resets the count so the next batch starts at the top again, and removes the rows already made.
 		this.notificationsNum=0;
+		foreach(Transform row in this.childGrid) Destroy(row.gameObject);
 	}
 	
 	public void ShowNotiMan()

@@ -494,9 +494,9 @@ public class QuestManager : MonoBehaviour {
 		case (int)questType.Rest: 
 			
 			str =  "The base got brutally \nattacked during the night and \nwe suffered many losses. \nConsequently there is \nshortage in certain supplies. \nDo your best not to aggravate \nthe situation.";
-			// Takes the vocation name up to its first 'i' and adds "ed" to build the verb shown in
+			// Takes the vocation name less its "ing" and adds "ed" to build the verb shown in
 			// the goal.
-			goal =  "Don’t have anyone " + vocationArray[typePointer].ToString().Split(new char[]{'i'})[0] + "ed\nfor " + targetValue.y + " consecutive turn(s)";
+			goal =  "Don’t have anyone " + vocationArray[typePointer].ToString().Replace("ing", "") + "ed\nfor " + targetValue.y + " consecutive turn(s)";
 			questTit = (questsSum.ToString() + ".Preservation");
 			break;		
 			
@@ -565,8 +565,8 @@ public class QuestManager : MonoBehaviour {
 
 	public bool IsRestQuestOn(){
 
-		// True only for a Rest quest whose forbidden vocation is Healing.
-		if(runningQuestType == (int)questType.Rest && vocationArray[typePointer] == enStatus.Healing){
+		// True only for a Rest quest whose forbidden vocation is Resting, the one auto-rest would break.
+		if(runningQuestType == (int)questType.Rest && vocationArray[typePointer] == enStatus.Resting){
 			return true;
 		}
 

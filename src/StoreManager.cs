@@ -90,6 +90,7 @@ public class StoreManager:MonoBehaviour{
 		// repeats.
 		if(GameManager.Instance.state == enGameState.startMenu || hiding){
 			hiding=false;
+			backCollider.enabled=true;
 			if(GameManager.Instance.state==enGameState.startMenu){
 				transform.localPosition=new Vector3(0f,0f,0f);
 			}else{
@@ -108,6 +109,7 @@ public class StoreManager:MonoBehaviour{
 		// The hiding flag blocks a second fade-out from starting while one is running.
 		if(!hiding){
 			hiding=true;
+			backCollider.enabled=false;
 			if(GameManager.Instance.state!=enGameState.startMenu){
 				GameManager.Instance.GuiMan.StoreFadedOut();
 			}

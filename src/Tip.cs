@@ -77,7 +77,7 @@ public class Tip : MonoBehaviour {
     /// <summary>
     /// Restarts from zero even mid-fade and replaces any earlier callback.
     /// </summary>
-    public void StartFade(float speed, Color start, Color end, CallFade CallBackMethode)
+    public void StartFade(float speed, Color start, Color end, CallFade CallBackMethode = null)
     {
         timeFading = speed;
         timer = 0;

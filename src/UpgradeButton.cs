@@ -120,6 +120,12 @@ public class UpgradeButton : MonoBehaviour
 			GameManager.Instance.UpgradeMan.HideUpgradeWindow ();
 			background.sprite = unpressed;
 		}
+		else if (name == "Reset")
+			GameManager.Instance.UpgradeMan.ResetUpgrades ();
+		else if (name == "ResetMoney")
+			GameManager.Instance.UpgradeMan.ResetMoney ();
+		else if (name == "Money")
+			GameManager.Instance.UpgradeMan.ShowStore ();
         else
 		{			
 			GameManager.Instance.UpgradeMan.SelectUpgrade(this);

@@ -67,6 +67,8 @@ public class UpgradeManager : MonoBehaviour
         showPos = Camera.main.ScreenToWorldPoint(new Vector2(Screen.width / 2, Screen.height / 2));
         showPos.z = hidePos.z;
         showPos = Vector3.zero;
+        hidePosStore = hidePos;
+        store = GameObject.Find("Store").GetComponent<StoreManager>();
 
         // The pointers must be loaded before SetRightBackgrounds, because that method reads them
         // to choose each tier's state.
@@ -418,6 +420,7 @@ public class UpgradeManager : MonoBehaviour
         hiding = true;
         storeComing = true;
         AbleToBuy();
+        store.StoreFadeIn();
     }
 
     public void HideStore()

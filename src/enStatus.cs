@@ -1,0 +1,7 @@
+/// <summary>
+/// What a hunter is doing between battles.
+/// </summary>
+public enum enStatus
+{
+	Available, Resting, Healing, Training
+}

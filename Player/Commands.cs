@@ -17,10 +17,11 @@ public class Commands
 	// Points the engine at the Player's scenes and prefabs and loads "SetCamera".
 	public static void Boot()
 	{
-		Prefabs.Clear();
 		Engine.BuildScene = Scenes.Build;
 		Engine.LoadPrefab = Prefabs.Load;
 		Engine.Start();
+		// A fixed seed, so that a run of the same commands plays the same game.
+		UnityEngine.Random.seed = 2;
 	}
 
 	// Runs one command; false once the game is over (quit, or the game quit itself).
@@ -40,11 +41,8 @@ public class Commands
 			case "quit":
 				return false;
 			case "click":
-				if ((go = Find(arg)) != null && Clickable(go))
-				{
-					Press(go);
-					Release(go, true);
-				}
+				if ((go = Find(arg)) != null && Active(go))
+					Release(Press(go), true);
 				break;
 			case "drag":
 				Drag(arg);
@@ -72,7 +70,7 @@ public class Commands
 			case "show":
 				foreach (GameObject o in Engine.Objects)
 				{
-					if (!Active(o))
+					if (!o.activeInHierarchy)
 						continue;
 					TextMesh mesh = o.GetComponent<TextMesh>();
 					UILabel label = o.GetComponent<UILabel>();
@@ -90,7 +88,7 @@ public class Commands
 				{
 					Vector3 p = child.localPosition;
 					output.WriteLine(string.Format(CultureInfo.InvariantCulture, "#{0} {1} {2} ({3:0.##}, {4:0.##}, {5:0.##})",
-						i++, child.name, child.gameObject.activeSelf ? "on" : "off", p.x, p.y, p.z));
+						i++, child.name, child.gameObject.activeSelf ? "on" : "off", p.x + 0f, p.y + 0f, p.z + 0f));
 				}
 				if (i == 0)
 					output.WriteLine("no children");
@@ -118,10 +116,10 @@ public class Commands
 			GameObject from = Resolve(arg.Substring(0, i)), to = Resolve(arg.Substring(i + 1).Trim());
 			if (from == null || to == null)
 				continue;
-			if (!Clickable(from))
+			if (!Active(from))
 				return;
-			Press(from);
 			Vector3 start = ScreenPosition(from), end = ScreenPosition(to), last = start;
+			from = Press(from);
 			for (int step = 1; step <= 5; step++)
 			{
 				Vector3 p = Vector3.Lerp(start, end, step / 5f);
@@ -137,13 +135,21 @@ public class Commands
 		output.WriteLine("no objects at: " + arg);
 	}
 
-	void Press(GameObject go)
+	// The button goes down over the object; the object gets the mouse and NGUI messages only when a tap can hit it.
+	// Returns the object that took the press (null when none), which gets the drag and release.
+	GameObject Press(GameObject go)
 	{
 		Engine.SetPointer(ScreenPosition(go));
 		Engine.SetButton(true);
+		if (!Hittable(go))
+		{
+			output.WriteLine("no enabled collider: " + PathOf(go));
+			go = null;
+		}
 		Send(go, "OnMouseDown", null);
 		Send(go, "OnPress", true);
 		Engine.Frame();
+		return go;
 	}
 
 	void Release(GameObject go, bool click)
@@ -158,7 +164,7 @@ public class Commands
 
 	static void Send(GameObject go, string message, object arg)
 	{
-		if (go == null)
+		if (go == null || !go.activeInHierarchy)
 			return;
 		if (arg == null)
 			go.SendMessage(message, SendMessageOptions.DontRequireReceiver);
@@ -166,18 +172,14 @@ public class Commands
 			go.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
 	}
 
-	// Only an active object with an enabled collider takes a tap, as in Unity.
-	bool Clickable(GameObject go)
+	// Only an object with an enabled collider takes taps, as in Unity.
+	static bool Hittable(GameObject go)
 	{
+		if (go == null)
+			return false;
 		Collider box = go.GetComponent<Collider>();
 		Collider2D box2D = go.GetComponent<Collider2D>();
-		if (!Active(go))
-			output.WriteLine("not active: " + PathOf(go));
-		else if ((box == null || !box.enabled) && (box2D == null || !box2D.enabled))
-			output.WriteLine("no enabled collider: " + PathOf(go));
-		else
-			return true;
-		return false;
+		return (box != null && box.enabled) || (box2D != null && box2D.enabled);
 	}
 
 	// The object's screen position through the camera that draws it: the NGUI "Camera" under "Panel".
@@ -214,14 +216,11 @@ public class Commands
 			Transform t = root.transform;
 			for (int i = 1; i < names.Length && t != null; i++)
 			{
-				Transform found = null;
-				int index = 0, n = -1;
-				if (names[i].StartsWith("#"))
-					int.TryParse(names[i].Substring(1), out n);
-				foreach (Transform child in t)
-					if (found == null && (child.name == names[i] || index++ == n))
-						found = child;
-				t = found;
+				int n;
+				if (names[i].StartsWith("#") && int.TryParse(names[i].Substring(1), out n))
+					t = n >= 0 && n < t.childCount ? t.GetChild(n) : null;
+				else
+					t = t.Find(names[i]);
 			}
 			if (t != null)
 				return t.gameObject;
@@ -229,12 +228,11 @@ public class Commands
 		return null;
 	}
 
-	static bool Active(GameObject go)
+	bool Active(GameObject go)
 	{
-		for (Transform t = go.transform; t != null; t = t.parent)
-			if (!t.gameObject.activeSelf)
-				return false;
-		return true;
+		if (!go.activeInHierarchy)
+			output.WriteLine("not active: " + PathOf(go));
+		return go.activeInHierarchy;
 	}
 
 	static string PathOf(GameObject go)

@@ -22,13 +22,6 @@ public static class GameParts
 		return Child(parent, name, x, y).AddComponent<T>();
 	}
 
-	static UILabel Label(GameObject parent, string name, float x, float y, string text)
-	{
-		UILabel label = Child<UILabel>(parent, name, x, y);
-		label.text = text;
-		return label;
-	}
-
 	// An NGUI button: a sprite named after it with a box collider of the given size.
 	static GameObject Button(GameObject parent, string name, float x, float y, float w, float h)
 	{
@@ -59,7 +52,7 @@ public static class GameParts
 		GameObject dragPanel = Child(list, "DragPanel", 0, 0);
 		dragPanel.AddComponent<UIPanel>();
 		dragPanel.AddComponent<UIDraggablePanel>();
-		Child<UITable>(dragPanel, "Table", 0, 0);
+		Child<UITable>(dragPanel, "Table", 0, 0).columns = 1;
 
 		GameObject details = Child(mainList, "HunterDetails", 0, -1440);
 		details.AddComponent<HunterDetails>();
@@ -70,7 +63,7 @@ public static class GameParts
 		Child<UISprite>(details, "Profile", -180, 120);
 		string[] labels = { "Name", "Level", "Hp", "Ap", "Exp", "Status", "WeaponDmg" };
 		for (int i = 0; i < labels.Length; i++)
-			Label(details, labels[i], -40, 160 - 30 * i, "");
+			Child<UILabel>(details, labels[i], -40, 160 - 30 * i);
 		string[] buttons = { "Heal", "Train", "Rest", "Weapon" };
 		for (int i = 0; i < buttons.Length; i++)
 		{
@@ -95,9 +88,9 @@ public static class GameParts
 		back.AddComponent<UISprite>().spriteName = "PopUpBackground";
 		back.transform.localScale = new Vector3(400, 300, 1);
 		back.AddComponent<BoxCollider>();
-		Label(popUp, "Title", 0, 110, "");
-		Label(popUp, "Reason", 0, 80, "");
-		Label(popUp, "CurrentNum", 0, 50, "");
+		Child<UILabel>(popUp, "Title", 0, 110);
+		Child<UILabel>(popUp, "Reason", 0, 80);
+		Child<UILabel>(popUp, "CurrentNum", 0, 50);
 		GameObject bar = Child(popUp, "PointBar", 0, -20);
 		bar.AddComponent<UISprite>().spriteName = "PointBar";
 		GameObject marker = Button(bar, "Marker", -122, 0, 40, 40);
@@ -122,8 +115,8 @@ public static class GameParts
 			GameObject button = Button(changeWeapon, weapons[i], 0, 120 - 55 * i, 300, 50);
 			button.GetComponent<UISprite>().spriteName = "WeaponLine";
 			button.AddComponent<ChWButton>();
-			Label(button, "Num", 90, 0, "");
-			Label(button, "Dmg", 130, 0, "");
+			Child<UILabel>(button, "Num", 90, 0);
+			Child<UILabel>(button, "Dmg", 130, 0);
 		}
 		Button(changeWeapon, "Close", 0, -170, 120, 50).AddComponent<ChWButton>();
 	}
@@ -148,9 +141,9 @@ public static class GameParts
 		back.pivot = UIWidget.Pivot.TopLeft;
 		back.transform.localScale = new Vector3(260, 64, 1);
 		Child<UISprite>(line, "Profile", 32, -32);
-		Label(line, "Name", 70, -14, "");
-		Label(line, "Level", 240, -14, "");
-		Label(line, "Status", 70, -50, "");
+		Child<UILabel>(line, "Name", 70, -14);
+		Child<UILabel>(line, "Level", 240, -14);
+		Child<UILabel>(line, "Status", 70, -50);
 		GameObject health = Child(line, "HealthBar", 6, -60);
 		health.AddComponent<HealthBar>();
 		Child<UISprite>(health, "Foreground", 0, 0).pivot = UIWidget.Pivot.Bottom;

@@ -1,6 +1,5 @@
 // The Player's "Game" scene: the town, the battle grid, the cameras, the NGUI panel and the
 // managers, with the inspector values the scripts read.
-using System.Collections.Generic;
 using UnityEngine;
 
 public static partial class Scenes

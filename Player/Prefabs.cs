@@ -8,11 +8,6 @@ public static class Prefabs
 {
 	static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
 
-	public static void Clear()
-	{
-		cache.Clear();
-	}
-
 	// Engine.LoadPrefab: helper C's parts first, then the Player's; null leaves the engine's placeholder.
 	public static Object Load(string path)
 	{
@@ -23,9 +18,10 @@ public static class Prefabs
 			asset = Animations.ForPath(path);
 		else
 		{
+			bool building = Engine.BuildingAssets; // a prefab can ask for another while it is built
 			Engine.BuildingAssets = true;
 			try { asset = Build(path); }
-			finally { Engine.BuildingAssets = false; }
+			finally { Engine.BuildingAssets = building; }
 		}
 		if (asset != null)
 			cache[path] = asset;

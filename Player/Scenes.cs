@@ -98,6 +98,14 @@ public static partial class Scenes
 		return go;
 	}
 
+	// A screen-sized collider behind a window: a tap beside the window closes it.
+	static void ReturnCollider(string name, GameObject window)
+	{
+		GameObject back = Go(name, window, 0, 0, 1);
+		back.AddComponent<ColliderReturn>();
+		Box(back, screenW, screenH);
+	}
+
 	// "Main Camera": orthographic, 100 pixels a unit up to 1140 x 720, as PixelPerfectCamera sets it.
 	static GameObject MainCamera()
 	{
@@ -145,8 +153,7 @@ public static partial class Scenes
 
 		GameObject options = Go("Options");
 		options.AddComponent<StartOptionsMenu>();
-		Go("OptionsCollider", options, 0, 0, 1).AddComponent<ColliderReturn>();
-		Box(options.transform.FindChild("OptionsCollider").gameObject, screenW, screenH);
+		ReturnCollider("OptionsCollider", options);
 		foreach (string bar in new[] { "Music", "Sfx" })
 		{
 			GameObject volume = Go(bar + "Volume", options, -1.4f, bar == "Music" ? 0.8f : 0f);
@@ -203,9 +210,7 @@ public static partial class Scenes
 			b.AddComponent<UpgradeButton>();
 			Box(b, 1f, 0.4f);
 		}
-		GameObject back = Go("UpgradeCollider", window, 0, 0, 1);
-		back.AddComponent<ColliderReturn>();
-		Box(back, screenW, screenH);
+		ReturnCollider("UpgradeCollider", window);
 	}
 
 	// The money store, under parent (the main camera in Game): pack buttons over a return collider.
@@ -214,9 +219,7 @@ public static partial class Scenes
 		GameObject store = Go("Store", parent);
 		store.AddComponent<StoreManager>();
 		Animations.Add(store, Animations.Clip("StoreFade", 0.5f, 0f, "StoreFadedIn", 0.5f, "FadedOut"));
-		GameObject back = Go("StoreCollider", store, 0, 0, 1);
-		back.AddComponent<ColliderReturn>();
-		Box(back, screenW, screenH);
+		ReturnCollider("StoreCollider", store);
 		string[] packs = { "NoAds", "5", "8", "10", "20", "50" };
 		for (int i = 0; i < packs.Length; i++)
 		{

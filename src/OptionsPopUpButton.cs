@@ -15,17 +15,11 @@ public class OptionsPopUpButton : MonoBehaviour {
 		mySprite = GetComponent<SpriteRenderer>();
 	}
 
-	/// <summary>
-	/// Only in the battle state, so a tap under a paused window can't restart the clock.
-	/// </summary>
 	void OnMouseDown ()
 	{
-		if (GameManager.Instance.state == enGameState.battle)
-		{
-			GameManager.Instance.Dj.ButtonSound();
-			GameManager.Instance.Commander.ChangeBattleTime();
-			SetSprite();
-		}
+		GameManager.Instance.Dj.ButtonSound();
+		GameManager.Instance.Commander.ChangeBattleTime();
+		SetSprite();
 	}
 
 	public void SetSprite ()

@@ -1,6 +1,5 @@
 // Part of the stand-in for the Unity engine: Animator with state tables, and the legacy Animation component.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -50,7 +49,6 @@ namespace UnityEngine
 			set { controller = value; triggers.Clear(); Enter(value == null ? null : value.Get(value.entry)); }
 		}
 		internal override void OnCloned(Component src) { triggers.Clear(); Enter(controller == null ? null : controller.Get(controller.entry)); }
-		public string currentState { get { return state != null ? state.name : null; } }
 
 		void Enter(AnimatorState s)
 		{
@@ -69,7 +67,6 @@ namespace UnityEngine
 					if (tr.trigger == name && (tr.from == null || tr.from == state.name)) { Enter(controller.Get(tr.to)); return; }
 			triggers.Add(name);
 		}
-		public void ResetTrigger(string name) { triggers.Remove(name); }
 
 		internal void Advance(float dt)
 		{
@@ -94,7 +91,6 @@ namespace UnityEngine
 	}
 
 	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
-	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
 
 	public class AnimationClip : Object
 	{
@@ -113,11 +109,10 @@ namespace UnityEngine
 		public bool enabled;
 		internal bool fresh;
 		public float length { get { return clip.length; } }
-		public float normalizedTime { get { return length > 0 ? time / length : 0; } set { time = value * length; } }
 	}
 
 	/// Legacy Animation: clips play by name; events fire as the play passes them in either direction.
-	public class Animation : Behaviour, IEnumerable
+	public class Animation : Behaviour
 	{
 		public AnimationClip clip;
 		public bool playAutomatically = true;
@@ -136,9 +131,7 @@ namespace UnityEngine
 		}
 		public AnimationClip GetClip(string n) { AnimationState s = this[n]; return s != null ? s.clip : null; }
 		public AnimationState this[string n] { get { foreach (AnimationState s in states) if (s.name == n) return s; return null; } }
-		public IEnumerator GetEnumerator() { return states.GetEnumerator(); }
 		public bool isPlaying { get { foreach (AnimationState s in states) if (s.enabled) return true; return false; } }
-		public bool IsPlaying(string n) { AnimationState s = this[n]; return s != null && s.enabled; }
 
 		internal override void OnAwake() { if (playAutomatically && clip != null) Play(); }
 		internal override void OnCloned(Component src)
@@ -149,9 +142,7 @@ namespace UnityEngine
 		}
 
 		public bool Play() { return clip != null && Play(StateOf(clip)); }
-		public bool Play(PlayMode mode) { return Play(); }
 		public bool Play(string n) { return Play(this[n]); }
-		public bool Play(string n, PlayMode mode) { return Play(n); }
 		AnimationState StateOf(AnimationClip c)
 		{
 			foreach (AnimationState s in states) if (s.clip == c) return s;
@@ -167,7 +158,6 @@ namespace UnityEngine
 			return true;
 		}
 		public void Stop() { foreach (AnimationState s in states) { s.enabled = false; s.time = 0; } }
-		public void Stop(string n) { AnimationState s = this[n]; if (s != null) { s.enabled = false; s.time = 0; } }
 
 		internal void Advance(float dt)
 		{

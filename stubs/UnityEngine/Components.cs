@@ -9,10 +9,8 @@ namespace UnityEngine
 	{
 		public bool orthographic = true;
 		public float orthographicSize = 5f;
-		public float nearClipPlane = 0.3f, farClipPlane = 1000f;
-		public float depth;
+		public float nearClipPlane = 0.3f;
 		public Rect rect = new Rect(0, 0, 1, 1);
-		public Color backgroundColor = Color.black;
 
 		/// The enabled camera on an active object named "Main Camera".
 		public static Camera main
@@ -35,8 +33,6 @@ namespace UnityEngine
 			}
 		}
 		public Rect pixelRect { get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); } }
-		public int pixelWidth { get { return (int)pixelRect.width; } }
-		public int pixelHeight { get { return (int)pixelRect.height; } }
 		public float aspect { get { Rect r = pixelRect; return r.height == 0 ? 1f : r.width / r.height; } }
 
 		public Vector3 ScreenToWorldPoint(Vector3 p)
@@ -53,8 +49,6 @@ namespace UnityEngine
 			float vx = ((p.x - c.x) / (orthographicSize * aspect) + 1) / 2, vy = ((p.y - c.y) / orthographicSize + 1) / 2;
 			return new Vector3(r.x + vx * r.width, r.y + vy * r.height, p.z - c.z);
 		}
-		public Vector3 ScreenToViewportPoint(Vector3 p) { Rect r = pixelRect; return new Vector3((p.x - r.x) / r.width, (p.y - r.y) / r.height, p.z); }
-		public Vector3 ViewportToWorldPoint(Vector3 v) { Rect r = pixelRect; return ScreenToWorldPoint(new Vector3(r.x + v.x * r.width, r.y + v.y * r.height, v.z)); }
 		public Ray ScreenPointToRay(Vector3 p)
 		{
 			p.z = nearClipPlane;
@@ -69,9 +63,7 @@ namespace UnityEngine
 		public static int height { get { return h; } }
 		public static bool fullScreen;
 		public static Resolution[] resolutions { get { return new[] { new Resolution { width = 1140, height = 720, refreshRate = 60 } }; } }
-		public static Resolution currentResolution { get { return new Resolution { width = w, height = h, refreshRate = 60 }; } }
 		public static void SetResolution(int width, int height, bool full) { w = width; h = height; fullScreen = full; }
-		public static void SetResolution(int width, int height, bool full, int preferredRefreshRate) { SetResolution(width, height, full); }
 	}
 
 	public class Renderer : Component
@@ -108,8 +100,6 @@ namespace UnityEngine
 		public override int height { get { return h; } set { } }
 		public Color GetPixel(int x, int y) { return pixels[Mathf.Clamp(y, 0, h - 1) * w + Mathf.Clamp(x, 0, w - 1)]; }
 		public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < w && y < h) pixels[y * w + x] = c; }
-		public Color[] GetPixels() { return (Color[])pixels.Clone(); }
-		public void SetPixels(Color[] c) { Array.Copy(c, pixels, Math.Min(c.Length, pixels.Length)); }
 		public void Apply() { }
 	}
 
@@ -136,7 +126,6 @@ namespace UnityEngine
 		public bool mute, loop, playOnAwake = true;
 		double startedAt;
 		bool playing;
-		public AudioClip lastOneShot;
 		internal override void OnAwake() { if (playOnAwake && clip != null) Play(); }
 		public bool isPlaying
 		{
@@ -150,14 +139,8 @@ namespace UnityEngine
 		public void Play() { playing = true; startedAt = Engine.realTime; }
 		public void PlayScheduled(double time) { playing = true; startedAt = time; }
 		public void Stop() { playing = false; }
-		public void Pause() { playing = false; }
-		public void PlayOneShot(AudioClip c) { lastOneShot = c; }
-		public void PlayOneShot(AudioClip c, float volumeScale) { lastOneShot = c; }
-	}
-	public class AudioListener : Behaviour
-	{
-		public static float volume = 1f;
-		public static bool pause;
+		public void PlayOneShot(AudioClip c) { }
+		public void PlayOneShot(AudioClip c, float volumeScale) { }
 	}
 
 	public class Collider : Component
@@ -187,7 +170,6 @@ namespace UnityEngine
 	{
 		public Collider2D collider;
 		public Vector2 point;
-		public float distance;
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
 		public static implicit operator bool(RaycastHit2D h) { return h.collider != null; }
 	}
@@ -195,8 +177,6 @@ namespace UnityEngine
 	public static class Physics2D
 	{
 		public const int DefaultRaycastLayers = -5;
-		public const int AllLayers = -1;
-		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) { return Raycast(origin, direction, float.PositiveInfinity, DefaultRaycastLayers); }
 		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance) { return Raycast(origin, direction, distance, DefaultRaycastLayers); }
 		/// The rays the scripts cast look along z, so this is a point test at the origin: the
 		/// enabled BoxCollider2D on an active object under the point whose layer is in the mask,

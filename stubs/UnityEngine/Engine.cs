@@ -27,7 +27,6 @@ namespace UnityEngine
 		internal static readonly List<Object> destroyQueue = new List<Object>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<GameObject> world = new List<GameObject>();
-		static int created;
 		static bool levelLoadedBefore;
 		static string prefsFile;
 
@@ -45,7 +44,7 @@ namespace UnityEngine
 			set { prefsFile = value; PlayerPrefs.Load(value); }
 		}
 
-		internal static void Register(GameObject g) { g.order = created++; world.Add(g); }
+		internal static void Register(GameObject g) { world.Add(g); }
 
 		/// Resets the world and loads scene 0 at once.
 		public static void Start()

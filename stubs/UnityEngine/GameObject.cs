@@ -10,13 +10,11 @@ namespace UnityEngine
 	{
 		internal readonly List<Component> components = new List<Component>();
 		internal bool asset, keep, activeSelfRaw = true;
-		internal int order;
 		public int layer;
-		public string tag = "Untagged";
 		public Transform transform { get; private set; }
 
 		public GameObject() : this("New Game Object") { }
-		public GameObject(string name, params Type[] types)
+		public GameObject(string name)
 		{
 			this.name = name;
 			transform = new Transform();
@@ -24,7 +22,6 @@ namespace UnityEngine
 			components.Add(transform);
 			asset = Engine.BuildingAssets;
 			if (!asset) Engine.Register(this);
-			foreach (Type t in types) AddComponent(t);
 		}
 
 		public GameObject gameObject { get { return this; } }
@@ -58,7 +55,7 @@ namespace UnityEngine
 				if (g.destroyed || !g.activeInHierarchy) return;
 				if (c.destroyed) continue;
 				if (!c.awoken) { c.awoken = true; c.OnAwake(); Engine.Send(c, "Awake"); }
-				if (c is Behaviour b && b.enabledRaw && !b.enableSent && !c.destroyed && g.activeInHierarchy) { b.enableSent = true; b.OnEnableChanged(); Engine.Send(c, "OnEnable"); }
+				if (c is Behaviour b && b.enabledRaw && !b.enableSent && !c.destroyed && g.activeInHierarchy) { b.enableSent = true; Engine.Send(c, "OnEnable"); }
 			}
 			if (recurse) foreach (Transform ch in g.transform.children.ToArray()) Wake(ch.gameObject);
 		}
@@ -68,7 +65,7 @@ namespace UnityEngine
 		{
 			foreach (Component c in g.components.ToArray())
 			{
-				if (c is Behaviour b && b.enableSent) { b.enableSent = false; b.OnEnableChanged(); Engine.Send(c, "OnDisable"); }
+				if (c is Behaviour b && b.enableSent) { b.enableSent = false; Engine.Send(c, "OnDisable"); }
 				if (c is MonoBehaviour m) m.StopAllCoroutines();
 			}
 			foreach (Transform ch in g.transform.children.ToArray()) if (ch.gameObject.activeSelfRaw) Sleep(ch.gameObject);
@@ -84,8 +81,8 @@ namespace UnityEngine
 			if (c is MonoBehaviour)
 				foreach (FieldInfo f in AllFields(type))
 				{
-					if (f.GetValue(c) != null) continue;
 					Type ft = f.FieldType;
+					if (f.GetValue(c) != null || !Serializable(ft, false)) continue;
 					if (ft.IsArray) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
 					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(ft));
 				}
@@ -109,32 +106,6 @@ namespace UnityEngine
 			foreach (Component c in components) if (c.GetType().Name == type && !c.destroyed) return c;
 			return null;
 		}
-		public T[] GetComponents<T>() where T : class
-		{
-			var l = new List<T>();
-			foreach (Component c in components) if (c is T t && !c.destroyed) l.Add(t);
-			return l.ToArray();
-		}
-		public T GetComponentInChildren<T>() where T : class
-		{
-			if (!activeInHierarchy) return null;
-			T t = GetComponent<T>();
-			if (t != null) return t;
-			foreach (Transform ch in transform.children) { t = ch.gameObject.GetComponentInChildren<T>(); if (t != null) return t; }
-			return null;
-		}
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : class
-		{
-			var l = new List<T>();
-			Collect(l, includeInactive);
-			return l.ToArray();
-		}
-		void Collect<T>(List<T> l, bool includeInactive) where T : class
-		{
-			if (!includeInactive && !activeSelfRaw) return;
-			l.AddRange(GetComponents<T>());
-			foreach (Transform ch in transform.children) ch.gameObject.Collect(l, includeInactive);
-		}
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
@@ -147,12 +118,6 @@ namespace UnityEngine
 				if (c is MonoBehaviour && !c.destroyed) any |= Engine.Send(c, methodName, value, true);
 			if (!any && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver on " + name);
-		}
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			if (destroyed || !activeInHierarchy) return;
-			SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-			foreach (Transform ch in transform.children.ToArray()) ch.gameObject.BroadcastMessage(methodName, value, options);
 		}
 
 		/// An active object by name, or by a path of names ("Panel/BattleList").
@@ -190,19 +155,14 @@ namespace UnityEngine
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 		internal virtual void OnAwake() { }
 		internal virtual void OnCloned(Component src) { }
 
 		public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public Component GetComponent(string type) { return gameObject.GetComponent(type); }
-		public T[] GetComponents<T>() where T : class { return gameObject.GetComponents<T>(); }
-		public T GetComponentInChildren<T>() where T : class { return gameObject.GetComponentInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : class { return gameObject.GetComponentsInChildren<T>(includeInactive); }
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { gameObject.SendMessage(methodName, value, options); }
 		public void SendMessage(string methodName, SendMessageOptions options) { gameObject.SendMessage(methodName, null, options); }
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { gameObject.BroadcastMessage(methodName, value, options); }
 
 		public Collider collider { get { return gameObject.collider; } }
 		public Collider2D collider2D { get { return gameObject.collider2D; } }
@@ -216,7 +176,6 @@ namespace UnityEngine
 	public class Behaviour : Component
 	{
 		internal bool enabledRaw = true, enableSent;
-		internal virtual void OnEnableChanged() { }
 		public bool enabled
 		{
 			get { return enabledRaw; }
@@ -225,8 +184,8 @@ namespace UnityEngine
 				if (enabledRaw == value) return;
 				enabledRaw = value;
 				if (!awoken || destroyed || !gameObject.activeInHierarchy) return;
-				if (value && !enableSent) { enableSent = true; OnEnableChanged(); Engine.Send(this, "OnEnable"); }
-				else if (!value && enableSent) { enableSent = false; OnEnableChanged(); Engine.Send(this, "OnDisable"); }
+				if (value && !enableSent) { enableSent = true; Engine.Send(this, "OnEnable"); }
+				else if (!value && enableSent) { enableSent = false; Engine.Send(this, "OnDisable"); }
 			}
 		}
 		internal bool isActiveAndEnabled { get { return enabledRaw && !destroyed && gameObject.activeInHierarchy; } }
@@ -266,11 +225,9 @@ namespace UnityEngine
 		{
 			foreach (Coroutine c in Engine.coroutines) if (c.owner == (object)this && c.routine == routine) c.done = true;
 		}
-		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
 		public void StopAllCoroutines()
 		{
 			foreach (Coroutine c in Engine.coroutines) if (c.owner == (object)this) c.done = true;
 		}
-		public static void print(object message) { Debug.Log(message); }
 	}
 }

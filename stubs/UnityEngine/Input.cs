@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum KeyCode { None = 0, Escape = 27, Space = 32, F = 102, P = 112, S = 115 }
+	public enum KeyCode { None = 0, F = 102, P = 112, S = 115 }
 
 	public static class Input
 	{
@@ -21,7 +21,6 @@ namespace UnityEngine
 		public static bool GetMouseButtonUp(int b) { return b == 0 && up; }
 		public static bool GetKeyDown(KeyCode k) { return keys.Contains(k); }
 		public static bool GetKey(KeyCode k) { return keys.Contains(k); }
-		public static bool GetKeyUp(KeyCode k) { return false; }
 		public static float GetAxis(string axis) { return axis == "Mouse ScrollWheel" ? scroll : 0f; }
 		public static int touchCount { get { return 0; } }
 		public static Touch GetTouch(int index) { throw new System.ArgumentException("Index out of bounds."); }

@@ -27,30 +27,15 @@ namespace UnityEngine
 
 		/// Destroyed at the end of the frame.
 		public static void Destroy(Object obj) { if (!IsNull(obj) && !Engine.destroyQueue.Contains(obj)) Engine.destroyQueue.Add(obj); }
-		public static void Destroy(Object obj, float t) { Destroy(obj); }
-		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object obj)
 		{
 			GameObject g = obj as GameObject ?? (obj as Component)?.gameObject;
 			if (g != null) g.transform.root.gameObject.keep = true;
 		}
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-		public static Object FindObjectOfType(Type t)
-		{
-			foreach (GameObject g in Engine.Objects)
-				if (g.activeInHierarchy) { Component c = g.GetComponent(t); if (c != null) return c; }
-			return null;
-		}
 
-		public static Object Instantiate(Object original) { return Clone(original, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			Object o = Clone(original, position);
-			return o;
-		}
-		public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null); }
-
-		static Object Clone(Object original, Vector3? position)
+		/// Copies the hierarchy with its components and serialized fields, names the copy
+		/// "Name(Clone)" and then runs Awake on it.
+		public static Object Instantiate(Object original)
 		{
 			if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject src = original as GameObject ?? (original as Component)?.gameObject;
@@ -74,7 +59,7 @@ namespace UnityEngine
 			}
 			finally { Engine.suspend--; }
 			copy.name = src.name + "(Clone)";
-			copy.transform.localPosition = position ?? src.transform.position;
+			copy.transform.localPosition = src.transform.position;
 			copy.transform.localScale = src.transform.lossyScale;
 			if (!copy.asset && Engine.suspend == 0) GameObject.Wake(copy);
 			return original is GameObject ? copy : map[original];
@@ -86,14 +71,12 @@ namespace UnityEngine
 			map[src] = g;
 			map[src.transform] = g.transform;
 			g.layer = src.layer;
-			g.tag = src.tag;
 			g.activeSelfRaw = src.activeSelf;
 			Transform t = g.transform, st = src.transform;
 			t.parentRaw = parent;
 			if (parent != null) parent.children.Add(t);
 			t.localPosition = st.localPosition;
 			t.localScale = st.localScale;
-			t.localRotation = st.localRotation;
 			foreach (Component c in src.components)
 			{
 				if (c is Transform) continue;
@@ -108,58 +91,66 @@ namespace UnityEngine
 
 		static readonly Dictionary<Type, List<FieldInfo>> fieldCache = new Dictionary<Type, List<FieldInfo>>();
 		/// The fields a copy takes: for the engine's own components every field below the base
-		/// classes; for scripts the serialized ones (public or [SerializeField], not static,
-		/// readonly, const or [NonSerialized]).
+		/// classes; for scripts what Unity serializes (public or [SerializeField], not static,
+		/// readonly or [NonSerialized], of a serializable type).
 		internal static List<FieldInfo> AllFields(Type type)
 		{
 			List<FieldInfo> list;
 			if (fieldCache.TryGetValue(type, out list)) return list;
 			list = new List<FieldInfo>();
-			bool script = typeof(MonoBehaviour).IsAssignableFrom(type) || !typeof(Object).IsAssignableFrom(type);
+			bool script = IsScript(type);
 			for (Type t = type; t != null && t != typeof(object) && t != typeof(Object) && t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					if (f.IsInitOnly || f.IsLiteral) continue;
-					if (script && (!(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || (f.Attributes & FieldAttributes.NotSerialized) != 0)) continue;
+					if (script && (!(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.IsDefined(typeof(NonSerializedAttribute), false) || !Serializable(f.FieldType, false))) continue;
 					list.Add(f);
 				}
 			fieldCache[type] = list;
 			return list;
+		}
+		static bool IsScript(Type t) { return typeof(MonoBehaviour).IsAssignableFrom(t) || !typeof(Object).IsAssignableFrom(t); }
+		internal static bool Serializable(Type t, bool element)
+		{
+			if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
+			if (t.IsArray) return !element && t.GetArrayRank() == 1 && Serializable(t.GetElementType(), true);
+			if (t.IsGenericType) return !element && t.GetGenericTypeDefinition() == typeof(List<>) && Serializable(t.GetGenericArguments()[0], true);
+			if (t.IsValueType && t.Namespace == "UnityEngine") return true;
+			return !t.IsAbstract && !typeof(Delegate).IsAssignableFrom(t) && t.IsDefined(typeof(SerializableAttribute), false);
 		}
 
 		static void CopyFields(Component src, Component dst, Dictionary<Object, Object> map)
 		{
 			if (src is Behaviour sb) ((Behaviour)dst).enabledRaw = sb.enabled;
 			bool script = src is MonoBehaviour;
-			foreach (FieldInfo f in AllFields(src.GetType())) f.SetValue(dst, CopyValue(f.GetValue(src), map, script, 0));
+			foreach (FieldInfo f in AllFields(src.GetType())) f.SetValue(dst, CopyValue(f.GetValue(src), f.FieldType, map, script, 0));
 			dst.OnCloned(src);
 		}
 
-		static object CopyValue(object v, Dictionary<Object, Object> map, bool script, int depth)
+		/// Objects inside the copied hierarchy map to their copies; lists and arrays are new; for
+		/// scripts, serializable classes are copied by value and a null list or class comes out made.
+		static object CopyValue(object v, Type type, Dictionary<Object, Object> map, bool script, int depth)
 		{
-			if (v == null) return null;
 			if (v is Object o) { Object c; return map.TryGetValue(o, out c) ? c : o; }
-			Type t = v.GetType();
-			if (t.IsPrimitive || t.IsEnum || v is string || t.IsValueType) return v;
-			if (v is Array a)
+			if (v == null && (!script || typeof(Object).IsAssignableFrom(type) || type == typeof(string) || depth >= 7)) return v;
+			if (type.IsArray)
 			{
-				Array na = Array.CreateInstance(t.GetElementType(), a.Length);
-				for (int i = 0; i < a.Length; i++) na.SetValue(CopyValue(a.GetValue(i), map, script, depth + 1), i);
+				Array a = (Array)v ?? Array.CreateInstance(type.GetElementType(), 0);
+				Array na = Array.CreateInstance(type.GetElementType(), a.Length);
+				for (int i = 0; i < a.Length; i++) na.SetValue(CopyValue(a.GetValue(i), type.GetElementType(), map, script, depth + 1), i);
 				return na;
 			}
-			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
 			{
-				IList nl = (IList)Activator.CreateInstance(t);
-				foreach (object e in (IList)v) nl.Add(CopyValue(e, map, script, depth + 1));
+				IList nl = (IList)Activator.CreateInstance(type);
+				if (v != null) foreach (object e in (IList)v) nl.Add(CopyValue(e, type.GetGenericArguments()[0], map, script, depth + 1));
 				return nl;
 			}
-			if (script && (t.Attributes & TypeAttributes.Serializable) != 0 && !(v is Delegate) && depth < 7 && !typeof(IEnumerable).IsAssignableFrom(t))
-			{
-				object n = Activator.CreateInstance(t, true);
-				foreach (FieldInfo f in AllFields(t)) f.SetValue(n, CopyValue(f.GetValue(v), map, script, depth + 1));
-				return n;
-			}
-			return v;
+			if (!script || type.IsValueType || type.IsPrimitive || v is string) return v;
+			object n = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+				? Activator.CreateInstance(type, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
+			foreach (FieldInfo f in AllFields(type)) f.SetValue(n, CopyValue(v == null ? null : f.GetValue(v), f.FieldType, map, script, depth + 1));
+			return n;
 		}
 	}
 
@@ -172,19 +163,16 @@ namespace UnityEngine
 		public static float timeScale = 1f;
 		public static float fixedDeltaTime = 0.02f;
 		public static float realtimeSinceStartup { get { return (float)Engine.realTime; } }
-		public static int frameCount { get { return Engine.frame; } }
 	}
 
 	public static class Debug
 	{
 		public static void Log(object message) { Console.Error.WriteLine(message); }
-		public static void LogWarning(object message) { Console.Error.WriteLine("Warning: " + message); }
 		public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
 		public static void LogException(Exception e) { Console.Error.WriteLine(e); }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
 	[AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
 	[AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
@@ -200,8 +188,6 @@ namespace UnityEngine
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 
 	/// A running coroutine: a stack of iterators (a yielded IEnumerator runs nested) and what it waits for.
 	public sealed class Coroutine : YieldInstruction

@@ -23,11 +23,7 @@ namespace UnityEngine
 			o.name = name;
 			return o;
 		}
-		public static Object Load(string path, Type type) { return Load(path); }
-		public static T Load<T>(string path) where T : Object { return Load(path) as T; }
 	}
-
-	public enum RuntimePlatform { OSXPlayer = 1, WindowsPlayer = 2, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
 
 	public static class Application
 	{
@@ -44,12 +40,7 @@ namespace UnityEngine
 		}
 		public static int loadedLevel { get { return Engine.LoadedLevel; } }
 		public static string loadedLevelName { get { return Engine.SceneNames[Engine.LoadedLevel]; } }
-		public static bool isLoadingLevel { get { return Engine.suspend > 0; } }
 		public static void Quit() { Engine.QuitRequested = true; }
 		public static NetworkReachability internetReachability { get { return NetworkReachability.NotReachable; } }
-		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-		public static bool isMobilePlatform { get { return false; } }
-		public static bool isEditor { get { return false; } }
-		public static bool isPlaying { get { return true; } }
 	}
 }

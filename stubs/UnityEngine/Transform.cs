@@ -10,12 +10,6 @@ namespace UnityEngine
 		internal readonly List<Transform> children = new List<Transform>();
 		public Vector3 localPosition;
 		public Vector3 localScale = Vector3.one;
-		/// Stored only: nothing here rotates.
-		public Quaternion localRotation = Quaternion.identity;
-		public Vector3 localEulerAngles;
-
-		public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
-		public Vector3 eulerAngles { get { return localEulerAngles; } set { localEulerAngles = value; } }
 
 		public Vector3 position
 		{
@@ -26,8 +20,8 @@ namespace UnityEngine
 		{
 			get { return parentRaw == null ? localScale : Vector3.Scale(parentRaw.lossyScale, localScale); }
 		}
-		public Vector3 TransformPoint(Vector3 p) { return position + Vector3.Scale(lossyScale, p); }
-		public Vector3 InverseTransformPoint(Vector3 p) { return Div(p - position, lossyScale); }
+		Vector3 TransformPoint(Vector3 p) { return position + Vector3.Scale(lossyScale, p); }
+		Vector3 InverseTransformPoint(Vector3 p) { return Div(p - position, lossyScale); }
 		static Vector3 Div(Vector3 a, Vector3 s) { return new Vector3(s.x == 0 ? 0 : a.x / s.x, s.y == 0 ? 0 : a.y / s.y, s.z == 0 ? 0 : a.z / s.z); }
 
 		/// Setting the parent keeps the world position and scale, as Unity 4's parent property does.
@@ -58,9 +52,6 @@ namespace UnityEngine
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 		public void DetachChildren() { foreach (Transform c in children.ToArray()) c.parent = null; }
-		public void Translate(Vector3 d) { position += d; }
-		public void Translate(float x, float y, float z) { position += new Vector3(x, y, z); }
-		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentRaw) if (t == (object)p) return true; return false; }
 
 		/// A child by name or by path ("BottomRight/Flag"); inactive children are found too.
 		public Transform Find(string name)

@@ -33,6 +33,18 @@ public class Play
 	public static GameManager Game { get { return GameManager.Instance; } }
 	public static PlayerInfo Player { get { return GameManager.Instance.Player; } }
 
+	// The undead on the battle field, dead or alive.
+	public static Enemy[] Enemies
+	{
+		get
+		{
+			System.Collections.Generic.List<Enemy> list = new System.Collections.Generic.List<Enemy>();
+			foreach (Transform monster in GameObject.Find("Enemies").transform)
+				list.Add(monster.FindChild("Body").GetComponent<Enemy>());
+			return list.ToArray();
+		}
+	}
+
 	// Runs commands, one a line; returns what they printed.
 	public string Do(params string[] lines)
 	{

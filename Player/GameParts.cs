@@ -1,5 +1,5 @@
 // Scene parts of the game's own list, details, boards, options and fast-forward classes, built as the
-// inspector would set them up (helper C's part of the Player).
+// inspector would set them up.
 using System.Collections.Generic;
 using UnityEngine;
 

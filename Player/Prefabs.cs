@@ -8,7 +8,7 @@ public static class Prefabs
 {
 	static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
 
-	// Engine.LoadPrefab: helper C's parts first, then the Player's; null leaves the engine's placeholder.
+	// Engine.LoadPrefab: GameParts' prefabs first, then the Player's; null leaves the engine's placeholder.
 	public static Object Load(string path)
 	{
 		Object asset = GameParts.LoadPrefab(path);

@@ -1,19 +1,13 @@
 // Scene parts of the game's own list, details, boards, options and fast-forward classes, built as the
 // inspector would set them up.
-using System.Collections.Generic;
 using UnityEngine;
 
 public static class GameParts
 {
-	static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
-
 	// An empty child at a local position.
 	static GameObject Child(GameObject parent, string name, float x, float y)
 	{
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		go.transform.localPosition = new Vector3(x, y, 0);
-		return go;
+		return Scenes.Go(name, parent, x, y);
 	}
 
 	// A child with one component.
@@ -121,16 +115,13 @@ public static class GameParts
 		Button(changeWeapon, "Close", 0, -170, 120, 50).AddComponent<ChWButton>();
 	}
 
-	// "Lines/HunterLine": the list's line prefab, 260 x 64 from its top-left corner.
-	public static GameObject LoadPrefab(string path)
+	// "Lines/HunterLine": the list's line prefab, 260 x 64 from its top-left corner; null for any
+	// other path. Prefabs.Load builds it as an asset and keeps it.
+	public static GameObject BuildPrefab(string path)
 	{
 		if (path != "Lines/HunterLine")
 			return null;
-		GameObject line;
-		if (prefabs.TryGetValue(path, out line))
-			return line;
-		Engine.BuildingAssets = true;
-		line = new GameObject("HunterLine");
+		GameObject line = new GameObject("HunterLine");
 		line.AddComponent<HunterLine>();
 		line.AddComponent<UIDragPanelContents>();
 		BoxCollider box = line.AddComponent<BoxCollider>();
@@ -151,8 +142,6 @@ public static class GameParts
 		GameObject ap = Child(line, "Ap", 150, -32);
 		for (int i = 0; i <= 5; i++)
 			Child<UISprite>(ap, i.ToString(), 14 * i, 0).spriteName = "ApPip";
-		Engine.BuildingAssets = false;
-		prefabs[path] = line;
 		return line;
 	}
 

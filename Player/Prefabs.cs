@@ -11,8 +11,8 @@ public static class Prefabs
 	// Engine.LoadPrefab: GameParts' prefabs first, then the Player's; null leaves the engine's placeholder.
 	public static Object Load(string path)
 	{
-		Object asset = GameParts.LoadPrefab(path);
-		if (asset != null || cache.TryGetValue(path, out asset))
+		Object asset;
+		if (cache.TryGetValue(path, out asset))
 			return asset;
 		if (path.StartsWith("AnimatorControllers/"))
 			asset = Animations.ForPath(path);
@@ -20,7 +20,7 @@ public static class Prefabs
 		{
 			bool building = Engine.BuildingAssets; // a prefab can ask for another while it is built
 			Engine.BuildingAssets = true;
-			try { asset = Build(path); }
+			try { asset = (Object)GameParts.BuildPrefab(path) ?? Build(path); }
 			finally { Engine.BuildingAssets = building; }
 		}
 		if (asset != null)

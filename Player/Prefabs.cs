@@ -129,6 +129,10 @@ public static class Prefabs
 			case "PopUps/Instructions":
 				go = new GameObject("Instructions");
 				go.AddComponent<UISprite>().spriteName = "Instructions";
+				// A tap on the picture closes it, as the options' OptionsI does.
+				GameObject close = Go("OptionsI", go);
+				close.AddComponent<AtlasButton>();
+				Box3(close, 1140, 720);
 				return go;
 			case "PopUps/ConsumableSprite":
 				go = new GameObject("ConsumableSprite");

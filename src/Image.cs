@@ -50,6 +50,8 @@ public sealed class Image
 
 	public void Dispose()
 	{
+		UnityEngine.Object.Destroy(m_image);
+		UnityEngine.Object.Destroy(m_rotatedImage);
 	}
 
 	public void LoadNewImage(Texture2D image)

@@ -6,9 +6,11 @@ public class ParticleSortLayer : MonoBehaviour
     {
         // Only direct children are updated, and each child must have a particle system.
         particleSystem.renderer.sortingLayerName = tmpLayer;
+        particleSystem.renderer.sortingOrder = tmpOrder;
         foreach (Transform child in transform)
         {
             child.particleSystem.renderer.sortingLayerName = tmpLayer;
+            child.particleSystem.renderer.sortingOrder = tmpOrder;
         }
     }
 }

@@ -89,7 +89,7 @@ public class BattleControlsTests
 	}
 
 	// The options pause a battle once open; each toggle is saved; closing them resumes the battle;
-	// the instructions open from them and keep the battle paused.
+	// the instructions open from them and keep the battle paused until a tap on them closes them.
 	[Fact]
 	public void OptionsDuringABattlePauseToggleAndResume()
 	{
@@ -116,5 +116,9 @@ public class BattleControlsTests
 		p.Do("click Panel/OptionButton", "wait 1", "click " + O + "OptionsI", "wait 0.2");
 		Assert.NotNull(GameObject.Find("Panel/PopUpPanel/Instructions(Clone)"));
 		Assert.Equal(0f, Time.timeScale);
+		p.Do("click Panel/PopUpPanel/Instructions(Clone)/OptionsI", "wait 0.2");
+		Assert.Null(GameObject.Find("Panel/PopUpPanel/Instructions(Clone)"));
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal(enGameState.battle, Play.Game.state);
 	}
 }

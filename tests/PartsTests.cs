@@ -78,19 +78,33 @@ public class PartsTests
 		Assert.Equal("no_name_image", attr.name);
 	}
 
-	// Every image of the list ends upright; one already upright is left as it is.
+	// Every image of the list ends upright; one already upright is left as it is. Dispose then
+	// destroys both textures of each image and empties the list.
 	[Fact]
-	public void SetDefaultOrientationTurnsEveryImageUpright()
+	public void TheListTurnsEveryImageUprightThenDisposesThem()
 	{
+		new Play();
 		Texture2D up = Picture();
 		Image rotated = new Image(TurnedCopy(up), new ImageAttributes("a", new Rect(0, 0, 2, 4), true), false);
 		Image upright = new Image(Picture(), new ImageAttributes("b", new Rect(0, 0, 4, 2), false));
-		new List<Image> { rotated, upright }.SetDefaultOrientation();
+		List<Image> images = new List<Image> { rotated, upright };
+		images.SetDefaultOrientation();
 		Assert.False(rotated.attr.isRotated);
 		Assert.Equal(new Rect(0, 0, 4, 2), rotated.attr.position);
 		Assert.Equal(4, rotated.image.width);
 		Assert.False(upright.attr.isRotated);
 		Assert.Equal(new Rect(0, 0, 4, 2), upright.attr.position);
+		List<Texture2D> textures = new List<Texture2D>();
+		foreach (Image image in images)
+		{
+			textures.Add(image.image);
+			image.ChangeRotation();
+			textures.Add(image.image);
+		}
+		images.Dispose();
+		Engine.Frame();
+		Assert.Empty(images);
+		Assert.All(textures, t => Assert.True(t == null));
 	}
 
 	// The viewport camera covers the screen share between the two corners the source camera sees:
@@ -121,7 +135,7 @@ public class PartsTests
 		Assert.Equal(1f, view.camera.orthographicSize, 3);
 	}
 
-	// The layer goes to the object's particles and its direct children's, not further down.
+	// The layer and the order go to the object's particles and its direct children's, not further down.
 	[Fact]
 	public void ParticleSortLayerSetsTheLayerOnItselfAndItsChildren()
 	{
@@ -139,5 +153,8 @@ public class PartsTests
 		Assert.Equal("BattleLayer3", root.particleSystem.renderer.sortingLayerName);
 		Assert.Equal("BattleLayer3", child.particleSystem.renderer.sortingLayerName);
 		Assert.Equal("Default", grandchild.particleSystem.renderer.sortingLayerName);
+		Assert.Equal(4, root.particleSystem.renderer.sortingOrder);
+		Assert.Equal(4, child.particleSystem.renderer.sortingOrder);
+		Assert.Equal(0, grandchild.particleSystem.renderer.sortingOrder);
 	}
 }

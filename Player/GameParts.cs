@@ -33,8 +33,7 @@ public static class GameParts
 
 		GameObject list = Child(mainList, "List", -570, 360);
 		GameObject back = Child(list, "Background", 130, -360);
-		back.AddComponent<UISprite>().spriteName = "ListBackground";
-		back.transform.localScale = new Vector3(260, 720, 1);
+		Scenes.USprite(back, "ListBackground", 260, 720);
 		back.AddComponent<BoxCollider>();
 		back.AddComponent<UIDragPanelContents>();
 		back.AddComponent<ListBack>();
@@ -51,8 +50,7 @@ public static class GameParts
 		GameObject details = Child(mainList, "HunterDetails", 0, -1440);
 		details.AddComponent<HunterDetails>();
 		GameObject detailsBack = Child(details, "Background", 0, 0);
-		detailsBack.AddComponent<UISprite>().spriteName = "DetailsBackground";
-		detailsBack.transform.localScale = new Vector3(500, 400, 1);
+		Scenes.USprite(detailsBack, "DetailsBackground", 500, 400);
 		detailsBack.AddComponent<BoxCollider>();
 		Child<UISprite>(details, "Profile", -180, 120);
 		string[] labels = { "Name", "Level", "Hp", "Ap", "Exp", "Status", "WeaponDmg" };
@@ -79,8 +77,7 @@ public static class GameParts
 		GameObject popUp = Child(details, "PopUp", 0, -1440);
 		popUp.AddComponent<PopUp>();
 		GameObject back = Child(popUp, "Background", 0, 0);
-		back.AddComponent<UISprite>().spriteName = "PopUpBackground";
-		back.transform.localScale = new Vector3(400, 300, 1);
+		Scenes.USprite(back, "PopUpBackground", 400, 300);
 		back.AddComponent<BoxCollider>();
 		Child<UILabel>(popUp, "Title", 0, 110);
 		Child<UILabel>(popUp, "Reason", 0, 80);
@@ -127,10 +124,7 @@ public static class GameParts
 		BoxCollider box = line.AddComponent<BoxCollider>();
 		box.center = new Vector3(130, -32, 0);
 		box.size = new Vector3(260, 64, 1);
-		UISprite back = Child<UISprite>(line, "Background", 0, 0);
-		back.spriteName = "LineBackground";
-		back.pivot = UIWidget.Pivot.TopLeft;
-		back.transform.localScale = new Vector3(260, 64, 1);
+		Scenes.USprite(Child(line, "Background", 0, 0), "LineBackground", 260, 64).pivot = UIWidget.Pivot.TopLeft;
 		Child<UISprite>(line, "Profile", 32, -32);
 		Child<UILabel>(line, "Name", 70, -14);
 		Child<UILabel>(line, "Level", 240, -14);
@@ -178,8 +172,7 @@ public static class GameParts
 		colliderReturn.AddComponent<BoxCollider>().size = new Vector3(1140, 720, 1);
 		colliderReturn.AddComponent<AtlasButton>();
 		GameObject back = Child(window, "Background", 0, 0);
-		back.AddComponent<UISprite>().spriteName = "OptionsBackground";
-		back.transform.localScale = new Vector3(400, 460, 1);
+		Scenes.USprite(back, "OptionsBackground", 400, 460);
 		string[] buttons = { "OptionsMusic", "OptionsSfx", "ToggleBlood", "AutoRest", "AutoEquip", "OptionsI", "OptionsQuit" };
 		for (int i = 0; i < buttons.Length; i++)
 			Button(window, buttons[i], 0, 180 - 60 * i, 300, 50).AddComponent<AtlasButton>();

@@ -415,7 +415,7 @@ public class CityConstructor : MonoBehaviour
     	GameObject newBuilding = null;
 		Building newB = null;
 		Vector3 tmpCenterOfTown = Vector3.zero;
-		Vector2 tmpPointToPlace = Vector2.zero;
+		Vector3 tmpPointToPlace = Vector3.zero;
 		
 		// Same cell-to-position formula as the fresh layout in Start.
 		tmpCenterOfTown = Mp1.transform.localPosition + (Distance2*tmpKeyOfB.x);

@@ -204,7 +204,7 @@ public class Enemy : Creature {
 				}
 				else {
 					myAnimator.SetTrigger("Idle");
-					firstIdle = false;
+					firstIdle = true;
 				}
 			}
 			else {

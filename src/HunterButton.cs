@@ -38,7 +38,7 @@ public class HunterButton : MonoBehaviour {
 		expBar = transform.FindChild("ExpBar/Foreground").GetComponent<UISprite>();
 		level = transform.FindChild("Level").GetComponent<UILabel>();
 		background = transform.FindChild("Background").GetComponent<UISprite>();
-		hunterParent = transform.Find("BattleField/Hunters");
+		hunterParent = GameObject.Find("BattleField/Hunters").transform;
 		
 		dragPanelContents = GetComponent<UIDragPanelContents>();
 	}

@@ -56,6 +56,7 @@ public sealed class Image
 
 	public void LoadNewImage(Texture2D image)
 	{
+		Dispose();
 		if (m_attr.isRotated)
 		{
 			m_rotatedImage = image;

@@ -35,7 +35,7 @@ public class PixelPerfectCamera : MonoBehaviour {
 		if (name == "ZoomCamera")
 		{
 			GameManager.Instance.zoomCamera = this;
-			newZoomSize = orthoSize ;
+			newZoomSize = camera.orthographicSize;
 		}
 		fullScreen = PlayerPrefs.GetInt("fullScreen");
 	}	

@@ -659,7 +659,7 @@ public class PlayerInfo
 	public void KilledDracula()
 	{
 		playerScore = playerScore*2;
-		GameManager.Instance.GuiMan.boardsManager.UpdateScore(playerScore, playerScore, false);
+		GameManager.Instance.GuiMan.boardsManager.UpdateScore(playerScore, playerScore/2, false);
 	}
 	#endregion
 }

@@ -73,10 +73,10 @@ public class StartOptionsMenu : MonoBehaviour {
 		muteS=GameManager.Instance.dataManager.muteSfx;
 		fullScreen=GameManager.Instance.dataManager.fullScreen;
 
-		// 2.65 is the bar length used by VolumePointer, so a volume of 1 sits at the end of the
-		// bar.
-		transform.FindChild("MusicVolume/Pointer").localPosition=new Vector3(music*2.65f,0f,0f);
-		transform.FindChild("SfxVolume/Pointer").localPosition=new Vector3(sfx*2.65f,0f,0f);
+		// 0.08 and 2.57 are the bar's start and length used by VolumePointer, so a volume of 1 sits
+		// at the end of the bar.
+		transform.FindChild("MusicVolume/Pointer").localPosition=new Vector3(music*2.57f+0.08f,0f,0f);
+		transform.FindChild("SfxVolume/Pointer").localPosition=new Vector3(sfx*2.57f+0.08f,0f,0f);
 	}
 
 	public void ShowOptionsWindow(){

@@ -335,8 +335,8 @@ public class StartScreenMenu : MonoBehaviour {
 		// The texts fade in over timeFading, then the chosen scene loads.
 		if(loadingAction){	//New game over
 			if(timer < 1f){
-				// Advances by the fixed step each frame, so the fade speed follows frame rate.
-				timer+=(Time.fixedDeltaTime*1)/timeFading;
+				// Advances by the frame time, so the fade lasts timeFading seconds.
+				timer+=(Time.deltaTime*1)/timeFading;
 				loading.color = Color.Lerp(Color.clear,loadingColor,timer);
 				if(actionToDo ==enStartMenu.Continue){	//Show continue story
 					story.text=continueStory;
@@ -376,7 +376,7 @@ public class StartScreenMenu : MonoBehaviour {
 		//Show Credits
 		}else if(showCredits){
 			if(timer < 1f){
-				timer+=(Time.fixedDeltaTime*1)/timeFading;
+				timer+=(Time.deltaTime*1)/timeFading;
 				credits.color = Color.Lerp(Color.clear,loadingColor,timer);
 				// The collider lets a tap on the credits hide them; see OnMouseDown.
 				collider2D.enabled=true;
@@ -387,7 +387,7 @@ public class StartScreenMenu : MonoBehaviour {
 		//Hide Credits
 		}else if(hideCredits){
 			if(timer < 1f){
-				timer+=(Time.fixedDeltaTime*1)/timeFading;
+				timer+=(Time.deltaTime*1)/timeFading;
 				credits.color = Color.Lerp(loadingColor,Color.clear,timer);
 			}else{
 				hideCredits=false;
@@ -406,7 +406,7 @@ public class StartScreenMenu : MonoBehaviour {
 		collider2D.enabled=false;
 		showCredits=false;
 		actionToDo=enStartMenu.None;
-		timer=0f;
+		timer=Mathf.Max(0f,1f-timer);
 		hideCredits=true;
 	}
 }

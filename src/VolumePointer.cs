@@ -41,9 +41,9 @@ public class VolumePointer : MonoBehaviour {
 		if(name=="Pointer"){
 			drag=false;
 
-			// Volume is (x-0.08)/2.65, so the range is 0 to about 0.97; the value x=1.405 gives
+			// Volume is (x-0.08)/2.57, so the range is 0 to 1; the value x=1.365 gives
 			// 0.5.
-			GameManager.Instance.StartOptions.ChangeVolume(transform.parent.name,(transform.localPosition.x-0.08f)/2.65f);
+			GameManager.Instance.StartOptions.ChangeVolume(transform.parent.name,(transform.localPosition.x-0.08f)/2.57f);
 		}
 	}
 
@@ -67,7 +67,7 @@ public class VolumePointer : MonoBehaviour {
 
 			pointer.transform.localPosition=td;	//Set new relative position
 
-			GameManager.Instance.StartOptions.ChangeVolume(transform.parent.name,(pointer.transform.localPosition.x-0.08f)/2.65f);
+			GameManager.Instance.StartOptions.ChangeVolume(transform.parent.name,(pointer.transform.localPosition.x-0.08f)/2.57f);
 		}else{
 			drag=true;
 		}

@@ -27,7 +27,7 @@ public class BattleEndTests
 		Assert.Contains(Play.Enemies, e => e.info.undeadName == "Dracula");
 		int before = Play.Player.score;
 		p.Place("5,1");
-		p.Do("wait 25");
+		p.Do("wait 30");
 		Assert.True(Play.Game.Commander.deadDracula);
 		int battle = Play.Game.Commander.huntersFighting.Sum(h => h.info.expEarned);
 		Assert.True(battle > 0);

@@ -45,8 +45,8 @@ public class BattleEndTests
 		Assert.Equal(enGameState.startMenu, Play.Game.state);
 	}
 
-	// No hunter placed and 1 base life: the first undead through ends the game; issue 5.4: the
-	// start menu's store works afterwards.
+	// No hunter placed and 1 base life: the first undead through ends the game; the start
+	// menu's store works afterwards.
 	[Fact]
 	public void BaseDestroyedLosesTheGameAndTheStartMenuStoreWorksAfter()
 	{

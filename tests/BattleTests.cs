@@ -1,4 +1,5 @@
-// The battle's jobs: placing hunters, the wave, the exp list and back to town; and the slips of issue 6.
+// The battle's jobs: placing hunters, the wave, the exp list and back to town; and the rules that
+// clear the board, the notifications and the boosted exp.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -27,7 +28,7 @@ public class BattleTests
 		Assert.Equal(0, EncryptedPlayerPrefs.GetInt("doingBattle"));
 	}
 
-	// Issue 6.5: after a battle, columns 10 to 13 still take no hunter.
+	// After a battle, columns 10 to 13 still take no hunter.
 	[Fact]
 	public void ColumnsTenToThirteenStayOffAfterABattle()
 	{
@@ -40,7 +41,7 @@ public class BattleTests
 			Assert.Equal(tile.mCords.y < 10, tile.collider2D.enabled);
 	}
 
-	// Issue 6.3: the notification rows of the last turn go when a battle starts.
+	// The notification rows of the last turn go when a battle starts.
 	[Fact]
 	public void OldNotificationRowsAreRemovedForABattle()
 	{
@@ -53,7 +54,7 @@ public class BattleTests
 		Assert.Equal(0, grid.childCount);
 	}
 
-	// Issue 6.4: the Exp boost doubles each gain once (10, 10, 10 make 60, not 140).
+	// The Exp boost doubles each gain once (10, 10, 10 make 60, not 140).
 	[Fact]
 	public void ExpBoostDoublesEachGainOnce()
 	{

@@ -2,6 +2,7 @@
 // seeded, its commands, and shortcuts from the boot to a new game in town.
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -15,7 +16,8 @@ public class Play
 	readonly StringWriter output = new StringWriter();
 	readonly Commands commands;
 
-	// seed: the saved state before the game starts (EncryptedPlayerPrefs values); tips: leave the tutorial on.
+	// seed: Random.seed once booted; tips: leave the tutorial on; prefs: the saved state before the game
+	// starts (EncryptedPlayerPrefs values).
 	public Play(int seed = 2, bool tips = false, Action prefs = null)
 	{
 		Engine.PrefsFile = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
@@ -38,7 +40,7 @@ public class Play
 	{
 		get
 		{
-			System.Collections.Generic.List<Enemy> list = new System.Collections.Generic.List<Enemy>();
+			var list = new System.Collections.Generic.List<Enemy>();
 			foreach (Transform monster in GameObject.Find("Enemies").transform)
 				list.Add(monster.FindChild("Body").GetComponent<Enemy>());
 			return list.ToArray();
@@ -128,8 +130,8 @@ public static class Quest
 	public static void Set(int type, int pointer, int x, int y)
 	{
 		QuestManager q = GameManager.Instance.QuestGiver;
-		typeof(QuestManager).GetField("runningQuestType", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(q, type);
-		typeof(QuestManager).GetField("typePointer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(q, pointer);
-		typeof(QuestManager).GetField("targetValue", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(q, new Vector2(x, y));
+		typeof(QuestManager).GetField("runningQuestType", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(q, type);
+		typeof(QuestManager).GetField("typePointer", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(q, pointer);
+		typeof(QuestManager).GetField("targetValue", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(q, new Vector2(x, y));
 	}
 }

@@ -46,7 +46,7 @@ public class TownTests
 		Assert.Contains("+ " + weapon, p.Show());
 	}
 
-	// Auto-rest sends a spent hunter to rest, unless the running quest forbids resting (issue 6.1);
+	// Auto-rest sends a spent hunter to rest, unless the running quest forbids resting;
 	// a No Healing quest does not hold it back.
 	[Theory]
 	[InlineData(0, 0, true)]
@@ -94,7 +94,7 @@ public class TownTests
 		Assert.Equal(enStatus.Available, h[1].status);
 	}
 
-	// The Rest quest's goal names the vocation it forbids (issue 6.2: "Trained", not "Traed").
+	// The Rest quest's goal names the vocation it forbids ("Trained", not "Traed").
 	[Theory]
 	[InlineData(0, "Healed")]
 	[InlineData(1, "Rested")]

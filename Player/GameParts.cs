@@ -158,17 +158,9 @@ public static class GameParts
 	public static void BuildOptionsMenu(GameObject window)
 	{
 		window.AddComponent<OptionsMenu>();
-		Animation anim = window.AddComponent<Animation>();
-		AnimationClip clip = new AnimationClip();
-		clip.name = "OptionsOpen";
-		clip.length = 0.5f;
-		clip.AddEvent(new AnimationEvent { time = 0.5f, functionName = "EndTransition" });
-		anim.AddClip(clip, "OptionsOpen");
-		anim.clip = clip;
-		anim.playAutomatically = false;
+		Animations.Add(window, Animations.Clip("OptionsOpen", 0.5f, 0.5f, "EndTransition"));
 
-		GameObject colliderReturn = Child(window, "ColliderReturn", 0, 0);
-		colliderReturn.transform.localPosition = new Vector3(0, 0, 10);
+		GameObject colliderReturn = Scenes.Go("ColliderReturn", window, 0, 0, 10);
 		colliderReturn.AddComponent<BoxCollider>().size = new Vector3(1140, 720, 1);
 		colliderReturn.AddComponent<AtlasButton>();
 		GameObject back = Child(window, "Background", 0, 0);
@@ -186,10 +178,8 @@ public static class GameParts
 	public static void BuildFastForward(GameObject button)
 	{
 		OptionsPopUpButton fastforward = button.AddComponent<OptionsPopUpButton>();
-		fastforward.unpressedSprite = new Sprite();
-		fastforward.unpressedSprite.name = "Fastforward";
-		fastforward.pressedSprite = new Sprite();
-		fastforward.pressedSprite.name = "FastforwardPressed";
+		fastforward.unpressedSprite = Scenes.Art("Fastforward");
+		fastforward.pressedSprite = Scenes.Art("FastforwardPressed");
 		button.AddComponent<SpriteRenderer>().sprite = fastforward.unpressedSprite;
 		button.AddComponent<BoxCollider2D>();
 	}

@@ -20,7 +20,7 @@ public static class Prefabs
 		{
 			bool building = Engine.BuildingAssets; // a prefab can ask for another while it is built
 			Engine.BuildingAssets = true;
-			try { asset = (Object)GameParts.BuildPrefab(path) ?? Build(path); }
+			try { asset = GameParts.BuildPrefab(path) ?? Build(path); }
 			finally { Engine.BuildingAssets = building; }
 		}
 		if (asset != null)

@@ -101,7 +101,7 @@ public class Instructor : MonoBehaviour
 		}
 	}
 	
-	public void GotInTown2()
+	public void ShowBuildingsTip()
 	{
 		// The new tip is added at the end of the list, so after the old one is removed at index 0
 		// the new one becomes index 0 and fades in.
@@ -495,7 +495,7 @@ public class Instructor : MonoBehaviour
 	{
 		if(this.state=="generalInfo")
 		{
-			this.GotInTown2();
+			this.ShowBuildingsTip();
 			return;
 		}
 		
